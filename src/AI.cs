@@ -24,7 +24,7 @@ public class AI : MonoBehaviour {
 
 	void  Start (){
 		if(curNode == null){
-			FindStartNode();
+			curNode = FindStartNode();
 		}
 	}
 	
@@ -64,7 +64,7 @@ public class AI : MonoBehaviour {
 
 	/// <summary>
 	/// Returns the nearest "WP"-tagged object by squared distance, or this object itself when none
-	/// exist. Start ignores the result, so curNode stays null.
+	/// exist.
 	/// </summary>
 	public GameObject FindStartNode (){
 		var min = Mathf.Infinity;

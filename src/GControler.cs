@@ -133,8 +133,8 @@ public class GControler : MonoBehaviour
         difficulty = PlayerPrefs.GetInt("difficulty");
         trailerIs = PlayerPrefs.GetInt("isTrailer");
         loadsNeed = PlayerPrefs.GetInt("loadsNeed");
-        // idTruck still holds its inspector value here; the saved id is read further down, so
-        // these calls act on that slot.
+        // The inspector value is the fallback when no id has been saved.
+        idTruck = PlayerPrefs.GetInt("idTruck", idTruck);
         if (truckChanger[idTruck].GetComponent<TruckManager>().isLoader)
         {
             grabContol.SetActive(true);
@@ -162,8 +162,6 @@ public class GControler : MonoBehaviour
         statsTruck.lvlFuel = PlayerPrefs.GetInt("lvlFuelTruck");
         statsTruck.lvlSpeed = PlayerPrefs.GetInt("lvlSpeedTruck");
         statsTruck.lvlAcceleration = PlayerPrefs.GetInt("lvlAccelerationTruck");
-        // The inspector value is the fallback when no id has been saved.
-        idTruck = PlayerPrefs.GetInt("idTruck", idTruck);
         boughtTruck = PlayerPrefs.GetInt("boughtTruck");
         // Place picks the unload point and the stars, progress and saved-load keys. It must be a
         // valid index into unloadPlaces.
@@ -342,6 +340,11 @@ public class GControler : MonoBehaviour
         PlayerPrefs.SetFloat("rot.y", truckChanger[idTruck].transform.rotation.eulerAngles.y);
         PlayerPrefs.SetFloat("rot.z", truckChanger[idTruck].transform.rotation.eulerAngles.z);
         PlayerPrefs.SetInt("boughtTruck", boughtTruck);
+        PlayerPrefs.SetInt("idTruck", idTruck);
+        PlayerPrefs.SetInt("MissionTaked", truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.missionTaked ? 1 : 0);
+        PlayerPrefs.SetInt("MissID", truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.misId);
+        PlayerPrefs.SetInt("fCity", truckChanger[idTruck].GetComponent<TruckManager>().finishCity);
+        PlayerPrefs.SetInt("Cargototake", truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.misId);
 
         PlayerPrefs.SetFloat("FUEL", truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.fuelCurrent);
         PlayerPrefs.SetFloat("HEALTH", truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.currentHealth);
@@ -391,8 +394,7 @@ public class GControler : MonoBehaviour
         {
             trShop.buyChangeBtn.GetComponentInParent<Button>().interactable = false;
         }
-        // The camera follows slot 0 here, not idTruck.
-        trCam.playerCar = truckChanger[0].transform;
+        trCam.playerCar = truckChanger[idTruck].transform;
         if (needSave)
         {
             SavePlayerPrefs();
@@ -418,7 +420,7 @@ public class GControler : MonoBehaviour
         truckChanger[idTruck + 1].GetComponent<TruckManager>().arrow.SetActive(true);
         truckChanger[idTruck].GetComponent<RCCCarCameraConfig>().enabled = false;
         truckChanger[idTruck].GetComponent<RCCCarControllerV2>().enabled = false;
-        truckChanger[idTruck].GetComponent<TruckManager>().arrow = null;
+        truckChanger[idTruck].GetComponent<TruckManager>().arrow.SetActive(false);
         #endregion
         trCam.playerCar = truckChanger[idTruck + 1].transform;
         currentIdTruck = idTruck + 1;
@@ -431,9 +433,10 @@ public class GControler : MonoBehaviour
         {
             activeLoadingPlace = 0;
         }
+        loadPlaces[activeLoadingPlace].SetActive(true);
         PlayerPrefs.SetInt("LoadingPlace", activeLoadingPlace);
         #endregion
-        // Each delivered load adds 50 money here, and SetLoader adds another 50.
+        // Each load adds 50 money here; after the unload SetLoader and waitToSetLoader add 50 each.
         money += 50;
         GBNHZshow.instance.ShowNow();
     }
@@ -626,6 +629,7 @@ public class GControler : MonoBehaviour
             loadsNeed = loadsTotal;
         }
         #endregion
+        StartCoroutine(waitToSetLoader());
     }
     private int pausesCounter;
     /// <summary>
@@ -885,15 +889,14 @@ public class GControler : MonoBehaviour
         }
     }
     /// <summary>
-    /// Teleports the active vehicle to the nearest rescue mark and stops it. The last mark in the
-    /// array is never considered.
+    /// Teleports the active vehicle to the nearest rescue mark and stops it.
     /// </summary>
     public void Rescue()
     {
-        float[] distances = new float[rescueMarks.Length - 1];
+        float[] distances = new float[rescueMarks.Length];
         float bestDist = 1000000000;
         int bestIndex = -1;
-        for (int i = 0; i < rescueMarks.Length - 1; i++)
+        for (int i = 0; i < rescueMarks.Length; i++)
         {
             distances[i] = (truckChanger[currentIdTruck].transform.position - rescueMarks[i].transform.position).magnitude;
         }

@@ -575,6 +575,7 @@ public class TruckManager : MonoBehaviour
 			inTrailer[mission].GetComponent<Rigidbody>().velocity *= 0f;
 		}
 		truckContainer.missionTaked = true;
+		truckContainer.misId = mission;
 		startPosition = gameObject.transform.position;
 		Debug.Log(mission);
 	}
