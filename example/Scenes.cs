@@ -19,7 +19,10 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		if (parent != null)
 		{
+			// Placed on its parent, as a child made in the editor is.
 			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
 		}
 		if (tag != null)
 		{
