@@ -258,6 +258,7 @@ public static class Scenes
 			// A truck's TruckManager waits for waitToSetTruck to enable it.
 			tm.enabled = isLoader;
 			tm.isLoader = isLoader;
+			tm.once = true;
 			tm.nameTruck = name;
 			tm.GameManager = gc;
 			tm.arrow = Obj("Arrow", go, isLoader);
