@@ -220,6 +220,7 @@ public class Jobs : Game
 		Assert.Equal(1, G.idTruck);
 		Assert.True(On("Truck") && On("Truck2"));
 		Assert.False(On("Loader"));
+		Assert.Same(Obj("Truck").transform, G.trCam.playerCar);
 		TruckManager t = Tm("Truck");
 		Assert.True(t.truckContainer.missionTaked && t.trailers[2].activeSelf);
 		Assert.Equal(new[] { 2, city }, new[] { t.truckContainer.misId, t.finishCity });
