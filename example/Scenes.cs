@@ -246,7 +246,6 @@ public static class Scenes
 		};
 		Transform[] cities = { City("City1", 1, new Vector3(300, 20, 300)), City("City2", 2, new Vector3(650, 20, 100)) };
 
-		GameObject gas = gc.Gas, brake = gc.Brake;
 		Func<string, bool, int, fuckOff[], TruckManager> vehicle = (name, isLoader, id, levels) =>
 		{
 			GameObject go = Obj(name, null, false);
@@ -331,8 +330,8 @@ public static class Scenes
 			};
 			tm.textConteiner = texts;
 			tm.imageConteiner = bars;
-			tm.gas = gas;
-			tm.brake = brake;
+			tm.gas = gc.Gas;
+			tm.brake = gc.Brake;
 			tm.misCube = cities;
 			tm.deathWindow = deathWindow;
 			tm.btnRefuels = refuel;
