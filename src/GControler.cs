@@ -388,6 +388,15 @@ public class GControler : MonoBehaviour
         truckChanger[idTruck].SetActive(true);
 
         truckChanger[idTruck].GetComponent<Rigidbody>().velocity *= 0;
+        truckChanger[idTruck + 1].GetComponent<RCCCarCameraConfig>().enabled = false;
+        truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().enabled = false;
+        truckChanger[idTruck + 1].GetComponent<TruckManager>().enabled = false;
+        truckChanger[idTruck + 1].GetComponent<TruckManager>().truckContainer.idTruck = idTruck;
+        truckChanger[idTruck].GetComponent<RCCCarCameraConfig>().enabled = true;
+        truckChanger[idTruck].GetComponent<RCCCarControllerV2>().enabled = true;
+        truckChanger[idTruck].GetComponent<TruckManager>().enabled = true;
+        truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.idTruck = idTruck;
+        currentIdTruck = idTruck;
         trShop.currentTruck = idTruck;
         trShop.buyChangeBtn.text = "SELECTED";
         if (trShop.buyChangeBtn.GetComponentInParent<Button>() != null)
@@ -420,6 +429,7 @@ public class GControler : MonoBehaviour
         truckChanger[idTruck + 1].GetComponent<TruckManager>().arrow.SetActive(true);
         truckChanger[idTruck].GetComponent<RCCCarCameraConfig>().enabled = false;
         truckChanger[idTruck].GetComponent<RCCCarControllerV2>().enabled = false;
+        truckChanger[idTruck].GetComponent<TruckManager>().enabled = false;
         truckChanger[idTruck].GetComponent<TruckManager>().arrow.SetActive(false);
         #endregion
         trCam.playerCar = truckChanger[idTruck + 1].transform;
@@ -462,12 +472,16 @@ public class GControler : MonoBehaviour
         #region СМЕНА УПРАВЛЕНИЯ
         truckChanger[idTruck + 1].GetComponent<RCCCarCameraConfig>().enabled = false;
         truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().enabled = false;
+        truckChanger[idTruck + 1].GetComponent<TruckManager>().enabled = false;
+        truckChanger[idTruck + 1].GetComponent<TruckManager>().arrow.SetActive(false);
 
         truckChanger[idTruck].GetComponent<RCCCarCameraConfig>().enabled = true;
         truckChanger[idTruck].GetComponent<RCCCarControllerV2>().enabled = true;
         truckChanger[idTruck].GetComponent<TruckManager>().arrow.SetActive(true);
         truckChanger[idTruck].GetComponent<TruckManager>().enabled = true;
         trCam.playerCar = truckChanger[idTruck].transform;
+        GrabUpDown.SetActive(true);
+        innerGrabUpDown.SetActive(true);
         #endregion
         money += 50;
         #region передвижение тягача и прицепа

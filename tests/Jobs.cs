@@ -91,6 +91,7 @@ public class Jobs : Game
 		Assert.True(On("Truck/Trailer") && On("Truck2/Trailer"));
 		Assert.Equal(0, G.trShop.truckShop[1].Price);
 		Assert.Equal(1, G.idTruck);
+		Assert.Equal("Max Speed: 75", Text("InfoSpeed"));
 		Assert.False(On("Loader"));
 		TruckManager t = Tm("Truck");
 		Assert.Equal(new[] { 30f, 40f }, new[] { t.truckContainer.fuelCurrent, t.truckContainer.currentHealth });
@@ -145,10 +146,12 @@ public class Jobs : Game
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Progress00"));
 		Assert.Equal(1, G.loadsNeed);
 		Assert.False(On("Star1"));
-		Run("wait 2");
+		Run("wait 2.1");
 		Assert.Equal(150, G.money);
-		Assert.True(Rcc("Loader").enabled && On("Loader/Arrow"));
-		Assert.False(Rcc("Truck").enabled);
+		Assert.True(Rcc("Loader").enabled && On("Loader/Arrow") && On("GrabUpDown") && On("InnerGrabUpDown"));
+		Assert.False(Rcc("Truck").enabled || Tm("Truck").enabled || On("Truck/Arrow"));
+		Assert.Same(Obj("LoadingPlace0").transform, Tm().whereToShow);
+		Assert.Equal("Max Speed: 40", Text("InfoSpeed"));
 		Assert.Same(Obj("Loader").transform, G.trCam.playerCar);
 		Near(new Vector3(202.4f, 44.62f, 80.2f), Obj("Loader").transform.position);
 		Near(new Vector3(224.69f, 45.52f, 81.98f), Obj("Truck").transform.position);
@@ -214,10 +217,13 @@ public class Jobs : Game
 		Run("click Shop arrowControl false");
 		Assert.Equal(new[] { "Heavy dump truck:", "Price: 3000", "Max Speed: 70", "Reward: 150", "Acceleration: 7", "BUY" }, Texts("TruckName", "Price", "MaxSpeed", "Reward", "Acceleration", "BuyButton/Label"));
 		Assert.Equal("Heavy dump truck", Sprite("Shop"));
-		Run(Gc + "buyCar");
+		Run(Gc + "buyCar", "wait 0.1");
 		Assert.Equal(0, G.money);
 		Assert.Equal(1, G.boughtTruck);
-		Assert.Equal(1, G.idTruck);
+		Assert.Equal(new[] { 1, 1 }, new[] { G.idTruck, G.currentIdTruck });
+		Assert.True(Rcc("Truck").enabled && Obj("Truck").GetComponent<RCCCarCameraConfig>().enabled && Tm("Truck").enabled);
+		Assert.False(Rcc("Truck2").enabled || Obj("Truck2").GetComponent<RCCCarCameraConfig>().enabled || Tm("Truck2").enabled);
+		Assert.Equal("0", Text("Money"));
 		Assert.True(On("Truck") && On("Truck2"));
 		Assert.False(On("Loader"));
 		Assert.Same(Obj("Truck").transform, G.trCam.playerCar);
@@ -226,6 +232,10 @@ public class Jobs : Game
 		Assert.Equal(new[] { 2, city }, new[] { t.truckContainer.misId, t.finishCity });
 		Assert.Contains("idTruck\tint\t1", Disk);
 		Assert.Contains("boughtTruck\tint\t1", Disk);
+		Run("click Shop arrowControl true", Gc + "buyCar");
+		Assert.False(Tm("Truck").enabled);
+		Run(Gc + "SetTruck", "wait 2.1");
+		Assert.Equal(0, G.idTruck);
 	}
 
 	[Fact]
