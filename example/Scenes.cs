@@ -269,7 +269,6 @@ public static class Scenes
 				tm.trailers[m] = Cargo("CargoTrailer" + m, go);
 				CargoManager health = tm.trailers[m].AddComponent<CargoManager>();
 				health.MaxHp = 100;
-				health.currentHP = 100;
 				tm.inTrailer[m] = Cargo("InnerCargo" + m, go);
 			}
 			tm.lights = new[] { Obj("Light0", go), Obj("Light1", go, false), Obj("Light2", go, false) };

@@ -12,6 +12,12 @@ public class CargoManager : MonoBehaviour
         
     }
 
+    private void OnEnable()
+    {
+        // Each mission hands the cargo out whole again.
+        currentHP = MaxHp;
+    }
+
     void Update()
     {
         if (currentHP <= 0)

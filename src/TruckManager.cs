@@ -577,6 +577,7 @@ public class TruckManager : MonoBehaviour
 		truckContainer.missionTaked = true;
 		truckContainer.misId = mission;
 		startPosition = gameObject.transform.position;
+		coveredDistance = 0;
 		Debug.Log(mission);
 	}
 

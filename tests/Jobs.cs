@@ -199,6 +199,11 @@ public class Jobs : Game
 		Assert.Equal(y + 200, Obj("FailText").transform.position.y, 0);
 		Run("wait 3");
 		Assert.False(On("FailText"));
+		// The next mission's cargo is whole again.
+		Take(0);
+		Run("wait 0.1");
+		Assert.True(Tc().missionTaked);
+		Assert.Equal(-200, G.money);
 	}
 
 	[Fact]

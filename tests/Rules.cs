@@ -56,6 +56,11 @@ public class Rules : Game
 		Assert.Equal(377, G.money);
 		Assert.EndsWith("Money for cargo:  650\n Money for distance:  105\n Penalty:  50%\n Total:  377", Text("WinText"));
 		Assert.False(l.truckContainer.missionTaked || l.trailers[1].activeSelf || to.gameObject.activeSelf);
+		// The next mission is paid for its own trip alone: 400 + 50 + 5 * (403 / 21).
+		Take(0);
+		to = l.misCube[l.finishCity - 1];
+		Run("move Loader " + At(to), "enter Loader " + to.name);
+		Assert.Equal(377 + 545, G.money);
 	}
 
 	[Theory]
