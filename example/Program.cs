@@ -139,6 +139,9 @@ public static class Program
 					Console.WriteLine(p.Key + " = " + Show(p.Value));
 				}
 				break;
+			case "render":
+				Console.WriteLine("fogColor = " + RenderSettings.fogColor);
+				break;
 			case "gizmos":
 				Gizmos.Lines.Clear();
 				foreach (GameObject go in Engine.Objects.ToList())
@@ -151,7 +154,7 @@ public static class Program
 				}
 				break;
 			default:
-				throw new CommandError("no command " + w[0] + " (click, wait, key, enter, leave, hit, move, speed, slide, look, inspect, prefs, gizmos)");
+				throw new CommandError("no command " + w[0] + " (click, wait, key, enter, leave, hit, move, speed, slide, look, inspect, prefs, render, gizmos)");
 		}
 	}
 
@@ -294,9 +297,9 @@ public static class Program
 	static void Inspect(GameObject go)
 	{
 		Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " position " + go.transform.position + " euler " + go.transform.eulerAngles);
-		foreach (MonoBehaviour c in Engine.Scripts(go))
+		foreach (Component c in Engine.Components(go))
 		{
-			string enabled = c.enabled ? "" : " (disabled)";
+			string enabled = c is Behaviour b && !b.enabled ? " (disabled)" : "";
 			Console.WriteLine("  " + c.GetType().Name + enabled);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
@@ -307,6 +310,10 @@ public static class Program
 
 	static string Show(object v, int depth = 1)
 	{
+		if (v is Material m && m)
+		{
+			return m.name + " {" + string.Join(", ", m.Colors.Select(c => c.Key + " = " + c.Value)) + "}";
+		}
 		if (v is UnityEngine.Object o)
 		{
 			return o ? o.name : "null";

@@ -215,7 +215,7 @@ public static class Scenes
 		gc.trShop = shop;
 
 		Image damage = Picture("Damage", canvas);
-		damage.color = new Color(1, 0, 0, 0.6f);
+		damage.color = new Color(1, 0, 0, 0);
 		damage.gameObject.AddComponent<fader>();
 		GameObject hide = Obj("Hideme", canvas);
 		hide.AddComponent<Image>();

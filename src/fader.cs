@@ -28,6 +28,7 @@ public class fader : MonoBehaviour {
 
 	public void damageShow()
 	{
+		thisImage.color = Color.red;
 		fadeTime = 1;
 		damage = true;
 	}

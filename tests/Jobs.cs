@@ -447,11 +447,14 @@ public class Jobs : Game
 		Near(to / to.magnitude, arrow.rotation * Vector3.forward);
 		Run("move Loader 100 5 200");
 		Near(new Vector3(100, 0, 200), Obj("Minimap").transform.position);
-		Run("click Damage damageShow", "wait 0.08");
-		Assert.InRange(Obj("Damage").GetComponent<Image>().color.a, 0.3f, 0.55f);
-		Run("wait 1");
-		Assert.Equal(0f, Obj("Damage").GetComponent<Image>().color.a);
+		Image damage = Obj("Damage").GetComponent<Image>();
+		Assert.Equal(0f, damage.color.a);
+		Run("click Damage damageShow", "wait 1");
+		Assert.Equal(0f, damage.color.a);
 		Assert.False(Obj("Damage").GetComponent<fader>().damage);
+		Run("click Damage damageShow", "wait 0.1");
+		Assert.Equal((1f, 0f), (damage.color.r, damage.color.g));
+		Assert.InRange(damage.color.a, 0.6f, 0.7f);
 		Assert.False(Obj("Hideme").GetComponent<Image>().enabled || Obj("Hideme").GetComponent<Button>().enabled);
 		Run("enter Loader Fuel", Gc + "reSpawn true", "wait 0.3");
 		Assert.True(Obj("FuelBar").GetComponent<Image>().color.g < 0.9f);

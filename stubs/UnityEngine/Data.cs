@@ -29,6 +29,8 @@ public class Material : Object {
 
 	public void SetColor(string name, Color value) => colors[name] = value;
 	public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : default;
+	// The host's view: the colours set, by name.
+	public IReadOnlyDictionary<string, Color> Colors => colors;
 }
 
 [System.AttributeUsage(System.AttributeTargets.Class)]

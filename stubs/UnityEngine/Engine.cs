@@ -23,6 +23,7 @@ public static class Engine {
 
 	public static IEnumerable<GameObject> Objects => objects.ToArray();
 	public static IEnumerable<MonoBehaviour> Scripts(GameObject go) => go.components.OfType<MonoBehaviour>().ToArray();
+	public static IEnumerable<Component> Components(GameObject go) => go.components.Where(c => !(c is Transform)).ToArray();
 	public static void Press(KeyCode key) => keysPressed.Add(key);
 
 	public static void Frame(float step) {
