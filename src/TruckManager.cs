@@ -155,9 +155,7 @@ public class TruckManager : MonoBehaviour
 		{
 			whereToShow = GameObject.FindGameObjectWithTag("Ore").transform;
 
-			// steerAngle is added to rather than assigned, so each enable raises it again by the
-			// level bonus.
-			GetComponent<RCCCarControllerV2>().steerAngle += 5 * GameManager.statsLoader.lvlFuel;
+			GetComponent<RCCCarControllerV2>().steerAngle = truckContainer.controllabilyty + 5 * GameManager.statsLoader.lvlFuel;
 			GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 5 * GameManager.statsLoader.lvlSpeed;
 			GetComponent<RCCCarControllerV2>().engineTorque = truckContainer.startAcceleration * 100 + 250 * GameManager.statsLoader.lvlAcceleration;
 		}
@@ -165,7 +163,7 @@ public class TruckManager : MonoBehaviour
 		{
 			whereToShow = GameObject.FindGameObjectWithTag("UnloadingZone").transform;
 
-			GetComponent<RCCCarControllerV2>().steerAngle += 5 * GameManager.statsTruck.lvlFuel;
+			GetComponent<RCCCarControllerV2>().steerAngle = truckContainer.controllabilyty + 5 * GameManager.statsTruck.lvlFuel;
 			GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 5 * GameManager.statsTruck.lvlSpeed;
 			GetComponent<RCCCarControllerV2>().engineTorque = truckContainer.startAcceleration * 100 + 250 * GameManager.statsTruck.lvlAcceleration;
 		}
@@ -593,13 +591,13 @@ public class TruckManager : MonoBehaviour
 		truckContainer.fuelCurrent = truckContainer.fuelMax;
 		if (isLoader)
 		{
-			GetComponent<RCCCarControllerV2>().steerAngle += 5 * GameManager.statsLoader.lvlFuel;
+			GetComponent<RCCCarControllerV2>().steerAngle = truckContainer.controllabilyty + 5 * GameManager.statsLoader.lvlFuel;
 			GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 5 * GameManager.statsLoader.lvlSpeed;
 			GetComponent<RCCCarControllerV2>().engineTorque = truckContainer.startAcceleration * 100 + 250 * GameManager.statsLoader.lvlAcceleration;
 		}
 		else
 		{
-			GetComponent<RCCCarControllerV2>().steerAngle += 5 * GameManager.statsTruck.lvlFuel;
+			GetComponent<RCCCarControllerV2>().steerAngle = truckContainer.controllabilyty + 5 * GameManager.statsTruck.lvlFuel;
 			GetComponent<RCCCarControllerV2>().maxspeed = truckContainer.startSpeed + 5 * GameManager.statsTruck.lvlSpeed;
 			GetComponent<RCCCarControllerV2>().engineTorque = truckContainer.startAcceleration * 100 + 250 * GameManager.statsTruck.lvlAcceleration;
 		}

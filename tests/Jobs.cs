@@ -209,7 +209,7 @@ public class Jobs : Game
 	[Fact]
 	public void Job11_TruckShop()
 	{
-		Play(0, 0, "money", 5000);
+		Play(0, 0, "money", 5000, "lvlFuelTruck", 1);
 		Run(Gc + "buyCar");
 		Assert.Equal(3000, G.money);
 		Assert.True(On("Loader/Trailer") && On("Truck/Trailer") && Obj("Truck2/Trailer").activeSelf);
@@ -241,6 +241,8 @@ public class Jobs : Game
 		Assert.False(Tm("Truck").enabled);
 		Run(Gc + "SetTruck", "wait 2.1");
 		Assert.Equal(0, G.idTruck);
+		// Each enable gives the steer angle its level bonus afresh.
+		Assert.Equal(5f, Rcc("Truck").steerAngle);
 	}
 
 	[Fact]
