@@ -171,17 +171,16 @@ public class TruckManager : MonoBehaviour
 		truckContainer.maxHealth = truckContainer.startHealth + 20 * (isLoader ? GameManager.statsLoader.lvlHealth : GameManager.statsTruck.lvlHealth);
 		switch (GameManager.difficulty)
 		{
-			case 1:
-				// Time.deltaTime is one frame's duration, so the cast to int usually makes this
-				// bonus zero and fuelMax stays near startFuel; difficulties other than 1 to 3
-				// leave fuelMax untouched.
-				truckContainer.fuelMax = truckContainer.startFuel + (int)(20 * Time.deltaTime);
+			case 0:
+				// Easy gives 20 more fuel, hard 10 less; difficulties other than 0 to 2 leave
+				// fuelMax untouched.
+				truckContainer.fuelMax = truckContainer.startFuel + 20;
 				break;
-			case 2:
+			case 1:
 				truckContainer.fuelMax =truckContainer.startFuel ;
 				break;
-			case 3:
-				truckContainer.fuelMax = truckContainer.startFuel - (int)(10 * Time.deltaTime);
+			case 2:
+				truckContainer.fuelMax = truckContainer.startFuel - 10;
 				break;
 		}
 	}

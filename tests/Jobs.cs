@@ -175,7 +175,7 @@ public class Jobs : Game
 		Assert.NotEqual(l.startCity, l.finishCity);
 		Assert.True(l.trailers[1].activeSelf && l.misCube[l.finishCity - 1].gameObject.activeSelf);
 		Assert.False(from.gameObject.activeSelf);
-		Assert.Equal(new[] { 100f, 100f }, new[] { l.truckContainer.fuelCurrent, l.truckContainer.currentHealth });
+		Assert.Equal(new[] { 120f, 100f }, new[] { l.truckContainer.fuelCurrent, l.truckContainer.currentHealth });
 		Assert.False(Obj("ShopButton").GetComponent<Button>().interactable);
 		Run(Gc + "dismis");
 		Assert.Equal(0, G.money);
@@ -271,8 +271,8 @@ public class Jobs : Game
 		Assert.Equal(1500, G.money);
 		Assert.Equal(36.1, Tc().fuelCurrent, 1);
 		Assert.True(Flash("FuelBar"));
-		Run("wait 11");
-		Assert.InRange(Tc().fuelCurrent, 100f, 100.1f);
+		Run("wait 14");
+		Assert.InRange(Tc().fuelCurrent, 120f, 120.1f);
 		Assert.False(On("RefuelButton") || Flash("FuelBar"));
 		Run(Gc + "reSpawn false", "wait 3");
 		Assert.Equal(0, G.money);
@@ -286,7 +286,7 @@ public class Jobs : Game
 		Run(Gc + "money_pine");
 		Assert.False(On("DeathWindow"));
 		Assert.Equal(0, G.money);
-		Assert.Equal(new[] { 100f, 100f }, new[] { Tc().fuelCurrent, Tc().currentHealth });
+		Assert.Equal(new[] { 120f, 100f }, new[] { Tc().fuelCurrent, Tc().currentHealth });
 	}
 
 	[Fact]
@@ -386,7 +386,7 @@ public class Jobs : Game
 		Run("key Alpha0");
 		Assert.False(On("DeathWindow"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(new[] { 100f, 100f }, new[] { Tc().fuelCurrent, Tc().currentHealth });
+		Assert.Equal(new[] { 120f, 100f }, new[] { Tc().fuelCurrent, Tc().currentHealth });
 		Assert.Equal(y + 2, Obj("Loader").transform.position.y, 2);
 		Assert.All(cars, c => Assert.False(c));
 		Run("move Loader 205 60 850", Gc + "Rescue");
@@ -442,7 +442,7 @@ public class Jobs : Game
 	{
 		Play(0, 0, "money", 5000, "FUEL", 30f, "HEALTH", 40f);
 		Assert.Equal(new[] { "Cargo: Iron ore", "Salary: 600", "Experience: 20", "5000", "1", "40", "Power: 5" }, Texts("Mission1Name", "Mission1Salary", "Mission1Xp", "Money", "Level", "SpeedPrice", "InfoPower"));
-		Assert.Equal(new[] { 0.4f, 0.3f, 0f }, new[] { "HealthBar", "FuelBar", "XpBar" }.Select(Fill));
+		Assert.Equal(new[] { 0.4f, 0.25f, 0f }, new[] { "HealthBar", "FuelBar", "XpBar" }.Select(Fill));
 		Transform arrow = Obj("Loader/Arrow").transform;
 		Vector3 to = Obj("LoadingPlace2").transform.position - arrow.position;
 		to.y = 0;
@@ -460,7 +460,7 @@ public class Jobs : Game
 		Assert.False(Obj("Hideme").GetComponent<Image>().enabled || Obj("Hideme").GetComponent<Button>().enabled);
 		Run("enter Loader Fuel", Gc + "reSpawn true", "wait 0.3");
 		Assert.True(Obj("FuelBar").GetComponent<Image>().color.g < 0.9f);
-		Run("wait 12");
+		Run("wait 15");
 		Assert.Equal(Color.white.g, Obj("FuelBar").GetComponent<Image>().color.g);
 	}
 

@@ -33,6 +33,8 @@ public class Rules : Game
 	public void StarsAndProgress(int difficulty, int loads, int stars, float fill)
 	{
 		Play(0, difficulty, "stars0", 2, "loadsNeed0" + difficulty, loads);
+		// Easy gives the bigger tank, hard the smaller.
+		Assert.Equal(new[] { 120, 100, 90 }[difficulty], Tc().fuelMax);
 		Run(Gc + "SetTruck", "wait 2", "enter Truck UnloadingZone", "click Body unload", "wait 10.1");
 		Assert.Equal(fill, Fill("MissionProgress"));
 		Assert.Equal(fill, PlayerPrefs.GetFloat("Progress0" + difficulty));
