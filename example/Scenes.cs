@@ -248,7 +248,7 @@ public static class Scenes
 
 		Func<string, bool, int, fuckOff[], TruckManager> vehicle = (name, isLoader, id, levels) =>
 		{
-			GameObject go = Obj(name, null, false);
+			GameObject go = Obj(name);
 			go.AddComponent<Rigidbody>();
 			go.AddComponent<Collider>();
 			go.AddComponent<RCCCarControllerV2>();
@@ -342,6 +342,8 @@ public static class Scenes
 		fuckOff[] truckLevels = { gc.hpTruck, gc.fuTruck, gc.spTruck, gc.acTruck };
 		TruckManager loader = vehicle("Loader", true, 0, loaderLevels);
 		gc.truckChanger = new[] { loader.gameObject, vehicle("Truck", false, 0, truckLevels).gameObject, vehicle("Truck2", false, 1, truckLevels).gameObject };
+		// The first pair stands in the scene; Truck2 waits for its purchase.
+		gc.truckChanger[2].SetActive(false);
 		SliderCalls[grabSlider] = loader.GrabMove;
 
 		// Traffic, pedestrians, light and level editing

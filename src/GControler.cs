@@ -365,14 +365,15 @@ public class GControler : MonoBehaviour
         trCam.heightOffset = 5.6f;
     }
     /// <summary>
-    /// Swaps in the current idTruck pair at the spot of whichever vehicle was active. Every vehicle
-    /// is moved there before all are switched off, so the new pair appears in the same place.
+    /// Swaps in the current idTruck pair at the spot of whichever vehicle was active. On a buy or
+    /// select (needSave) every vehicle is moved there before all are switched off, so the new pair
+    /// appears in the same place; on load the vehicles keep the spawn points just set.
     /// </summary>
     public void ChangeTruck(bool needSave)
     {
         foreach (GameObject tr in truckChanger)
         {
-            if (tr.activeInHierarchy)
+            if (needSave && tr.activeInHierarchy)
             {
                 foreach (GameObject trr in truckChanger)
                 {
