@@ -575,6 +575,7 @@ public class TruckManager : MonoBehaviour
 		truckContainer.misId = mission;
 		startPosition = gameObject.transform.position;
 		coveredDistance = 0;
+		plus = 0;
 		Debug.Log(mission);
 	}
 
