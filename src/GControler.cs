@@ -299,10 +299,14 @@ public class GControler : MonoBehaviour
         PlayerPrefs.SetInt("tutorNeed", tutorNeed);
         PlayerPrefs.Save();
         PlayerPrefs.DeleteKey("money");
-        PlayerPrefs.DeleteKey("lvlHealth");
-        PlayerPrefs.DeleteKey("lvlFuel");
-        PlayerPrefs.DeleteKey("lvlSpeed");
-        PlayerPrefs.DeleteKey("lvlAcceleration");
+        PlayerPrefs.DeleteKey("lvlHealthLoader");
+        PlayerPrefs.DeleteKey("lvlFuelLoader");
+        PlayerPrefs.DeleteKey("lvlSpeedLoader");
+        PlayerPrefs.DeleteKey("lvlAccelerationLoader");
+        PlayerPrefs.DeleteKey("lvlHealthTruck");
+        PlayerPrefs.DeleteKey("lvlFuelTruck");
+        PlayerPrefs.DeleteKey("lvlSpeedTruck");
+        PlayerPrefs.DeleteKey("lvlAccelerationTruck");
         PlayerPrefs.DeleteKey("idTruck");
         PlayerPrefs.DeleteKey("pos.x");
         PlayerPrefs.DeleteKey("pos.y");
@@ -884,10 +888,9 @@ public class GControler : MonoBehaviour
 			}
 		}
         truckChanger[idTruck].GetComponent<TruckManager>().deathWindow.SetActive(false);
-        // The loader is lifted 2 units. Its new yaw adds 180 to the quaternion's y component,
-        // which is not an angle in degrees.
+        // The loader is lifted 2 units and turned 180 degrees from its heading.
         truckChanger[idTruck].transform.position = new Vector3(truckChanger[idTruck].transform.position.x, truckChanger[idTruck].transform.position.y + 2f, truckChanger[idTruck].transform.position.z);
-        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.rotation.y + 180, 0));
+        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.eulerAngles.y + 180, 0));
         // Every traffic car is removed, and each one lowers its spawner's count so the spawner can
         // fill back up.
         GameObject[] cars = GameObject.FindGameObjectsWithTag("car");

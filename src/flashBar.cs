@@ -35,7 +35,7 @@ public class flashBar : MonoBehaviour {
 				}
 			} else {
 				timer -= Time.deltaTime;
-				thisIm.color = Color.Lerp (colorFlash, startColor, timer / 0.6f);
+				thisIm.color = Color.Lerp (startColor, colorFlash, timer / 0.6f);
 				if (timer <= 0) {
 					up = true;
 				}
