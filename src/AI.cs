@@ -68,19 +68,19 @@ public class AI : MonoBehaviour {
 	/// </summary>
 	public GameObject FindStartNode (){
 		var min = Mathf.Infinity;
-		var nearestTile = gameObject;
-		var tiles = GameObject.FindGameObjectsWithTag("WP");
-		foreach (var t in tiles)
+		var nearestNode = gameObject;
+		var waypoints = GameObject.FindGameObjectsWithTag("WP");
+		foreach (var t in waypoints)
 		{
 			var diff = t.transform.position - transform.position;
 			var curDistance = diff.sqrMagnitude;
 			if (curDistance < min)
 			{
-				nearestTile = t;
+				nearestNode = t;
 				min = curDistance;
 			}
 		}
-		return nearestTile;
+		return nearestNode;
 	}
 	
 	void  LateUpdate (){

@@ -59,7 +59,7 @@ public class CargoController : MonoBehaviour
         currentAmount = cargoes.Count;
         // Example: 6 pieces of 8 left gives 0.75. An empty list in Awake makes fullAmount 0 and
         // this divides by zero.
-        cargoPartSaved = (float)currentAmount / (float)fullAmount;
+        cargoPartSaved = (float)currentAmount / fullAmount;
         // Repeats each frame while empty, until dissmis stops this object.
         if (currentAmount <= 0)
         {

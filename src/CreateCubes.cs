@@ -10,7 +10,7 @@ public class CreateCubes : MonoBehaviour {
 	/// next_wps is empty.
 	/// </summary>
 	public void  CreateCube (){
-		GameObject go= Instantiate(wpPrefab,transform.position,transform.rotation)as GameObject;
+		GameObject go= Instantiate(wpPrefab,transform.position,transform.rotation);
 		go.transform.parent = transform.parent;
 		GetComponent<WP>().next_wps[0] = go.transform;
 		go.name = "Node";

@@ -666,10 +666,10 @@ public class GControler : MonoBehaviour
     /// The argument becomes Time.timeScale directly. Values 0 and 3 hide the on-screen steering
     /// wheel on both vehicles; any other value shows it.
     /// </summary>
-    public void PauseUnpause(int timSS)
+    public void PauseUnpause(int timeScale)
     {
-        Time.timeScale = timSS;
-        if (timSS == 0 || timSS == 3)
+        Time.timeScale = timeScale;
+        if (timeScale == 0 || timeScale == 3)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelTexture = null;
             truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().steeringWheelTexture = null;
@@ -699,36 +699,36 @@ public class GControler : MonoBehaviour
 
         Application.LoadLevel(0);
     }
-    public void TextShow(string tt, Color cl)
+    public void TextShow(string text, Color color)
     {
         failText.gameObject.SetActive(true);
-        failText.text = tt;
-        failText.GetComponent<Text>().color = cl;
+        failText.text = text;
+        failText.GetComponent<Text>().color = color;
     }
-    public void TextShow1(string tt, Color cl)
+    public void TextShow1(string text, Color color)
     {
         winText.gameObject.SetActive(true);
-        winText.text = tt;
-        winText.GetComponent<Text>().color = cl;
+        winText.text = text;
+        winText.GetComponent<Text>().color = color;
     }
-    public void ChangeControl(int cco)
+    public void ChangeControl(int control)
     {
         #region УПРАВЛЕНИЕ ГЕЙМПАД,АКСЕЛЕРОМЕТР ИЛИ РУЛЬ
-        if (cco == 1)
+        if (control == 1)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = true;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
             truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = true;
             truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
         }
-        if (cco == 2)
+        if (control == 2)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
             truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck + 1].GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
         }
-        if (cco == 3)
+        if (control == 3)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
@@ -750,9 +750,9 @@ public class GControler : MonoBehaviour
     {
         truckChanger[idTruck + 1].GetComponent<TruckManager>().Upgrade(idstat);
     }
-    public void reSpawn(bool isduel)
+    public void reSpawn(bool fuel)
     {
-        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(isduel);
+        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(fuel);
     }
     public void lightChanger()
     {
@@ -799,9 +799,9 @@ public class GControler : MonoBehaviour
                 trShop.Price.text = "Price: 0";
                 trShop.buyChangeBtn.text = "SELECT";
                 int fcity = truckChanger[idTruck].GetComponent<TruckManager>().finishCity;
-                int prefidTr = idTruck;
+                int previousIdTruck = idTruck;
                 idTruck = trShop.i;
-                if (truckChanger[prefidTr].GetComponent<TruckManager>().truckContainer.missionTaked == true)
+                if (truckChanger[previousIdTruck].GetComponent<TruckManager>().truckContainer.missionTaked == true)
                 {
                     // dismis charges 2000 only when that much money is on hand; the mission is
                     // given to the new truck either way.

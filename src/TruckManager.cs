@@ -284,7 +284,7 @@ public class TruckManager : MonoBehaviour
 		{
 			// Maps the countdown onto the bar: timer 10 gives fill 0, timer 0 gives fill 1, e.g.
 			// timer 2.5 gives 0.75.
-			fineFulles.fillAmount = timer / 10f * -1f + 1f;
+			fineFulles.fillAmount = 1f - timer / 10f;
 			// Only speeds of 61 and above drain the timer; slowing below that resets it to the
 			// full 10 seconds, so a fine needs 10 continuous seconds of speeding.
 			if (GetComponent<RCCCarControllerV2>().speed >= 61f)
@@ -399,7 +399,7 @@ public class TruckManager : MonoBehaviour
 		{
 			if (GameManager.statsLoader.lvlFuel < 8)
 			{
-				textConteiner.countFuel.text = (int)(40 + 10 * GameManager.statsLoader.lvlFuel)+"";
+				textConteiner.countFuel.text = (40 + 10 * GameManager.statsLoader.lvlFuel)+"";
 			}
 			else
 			{
@@ -407,7 +407,7 @@ public class TruckManager : MonoBehaviour
 			}
 			if (GameManager.statsLoader.lvlSpeed < 7)
 			{
-				textConteiner.countSpeed.text = (int)(40 + 10 * GameManager.statsLoader.lvlSpeed) + "";
+				textConteiner.countSpeed.text = (40 + 10 * GameManager.statsLoader.lvlSpeed) + "";
 			}
 			else
 			{
@@ -415,7 +415,7 @@ public class TruckManager : MonoBehaviour
 			}
 			if (GameManager.statsLoader.lvlAcceleration < 5)
 			{
-				textConteiner.countAccel.text = (int)(40 + 10 * GameManager.statsLoader.lvlAcceleration) + "";
+				textConteiner.countAccel.text = (40 + 10 * GameManager.statsLoader.lvlAcceleration) + "";
 			}
 			else
 			{
@@ -426,7 +426,7 @@ public class TruckManager : MonoBehaviour
 		{
 			if (GameManager.statsTruck.lvlFuel < 8)
 			{
-				textConteiner.countFuel.text = (int)(40 + 10 * GameManager.statsTruck.lvlFuel) + "";
+				textConteiner.countFuel.text = (40 + 10 * GameManager.statsTruck.lvlFuel) + "";
 			}
 			else
 			{
@@ -434,7 +434,7 @@ public class TruckManager : MonoBehaviour
 			}
 			if (GameManager.statsTruck.lvlSpeed < 7)
 			{
-				textConteiner.countSpeed.text = (int)(40 + 10 * GameManager.statsTruck.lvlSpeed) + "";
+				textConteiner.countSpeed.text = (40 + 10 * GameManager.statsTruck.lvlSpeed) + "";
 			}
 			else
 			{
@@ -442,7 +442,7 @@ public class TruckManager : MonoBehaviour
 			}
 			if (GameManager.statsTruck.lvlAcceleration < 5)
 			{
-				textConteiner.countAccel.text = (int)(40 + 10 * GameManager.statsTruck.lvlAcceleration) + "";
+				textConteiner.countAccel.text = (40 + 10 * GameManager.statsTruck.lvlAcceleration) + "";
 			}
 			else
 			{
@@ -534,20 +534,17 @@ public class TruckManager : MonoBehaviour
 			// after delivery.
 			misManager[a].misTaked = false;
 		}
-		GameObject[] array = trailers;
-		foreach (GameObject obj in array)
+		foreach (GameObject cargo in trailers)
 		{
-			obj.SetActive(false);
+			cargo.SetActive(false);
 		}
-		GameObject[] array2 = inTrailer;
-		foreach (GameObject obj2 in array2)
+		foreach (GameObject innerCargo in inTrailer)
 		{
-			obj2.SetActive(false);
+			innerCargo.SetActive(false);
 		}
-		Transform[] array3 = misCube;
-		foreach (Transform transform in array3)
+		foreach (Transform cube in misCube)
 		{
-			transform.gameObject.SetActive(false);
+			cube.gameObject.SetActive(false);
 		}
 		GameManager.TextShow1(text, Color.green);
 	}
@@ -609,24 +606,21 @@ public class TruckManager : MonoBehaviour
 	/// </summary>
 	public void dissmis()
 	{
-		GameObject[] array = trailers;
-		foreach (GameObject obj in array)
+		foreach (GameObject cargo in trailers)
 		{
-			obj.SetActive(false);
+			cargo.SetActive(false);
 		}
-		GameObject[] array2 = inTrailer;
-		foreach (GameObject obj2 in array2)
+		foreach (GameObject innerCargo in inTrailer)
 		{
-			obj2.SetActive(false);
+			innerCargo.SetActive(false);
 		}
 		for (int a = 0; a < misManager.Length; a++)
 		{
 			misManager[a].misTaked = false;
 		}
-		Transform[] array3 = misCube;
-		foreach (Transform transform in array3)
+		foreach (Transform cube in misCube)
 		{
-			transform.gameObject.SetActive(false);
+			cube.gameObject.SetActive(false);
 		}
 		truckContainer.misId = 0;
 		truckContainer.missionTaked = false;
@@ -736,10 +730,9 @@ public class TruckManager : MonoBehaviour
 
 	public void LightsController()
 	{
-		GameObject[] array = lights;
-		foreach (GameObject obj in array)
+		foreach (GameObject light in lights)
 		{
-			obj.SetActive(false);
+			light.SetActive(false);
 		}
 		// Cycles the three light modes 0, 1, 2 and back to 0; lights needs at least three entries.
 		lightId++;
@@ -753,16 +746,16 @@ public class TruckManager : MonoBehaviour
 	public void MissionSearch(int id)
 	{
 		dissmis();
-		foreach (Transform transform in misCube)
+		foreach (Transform cube in misCube)
 		{
-			transform.gameObject.SetActive(false);
+			cube.gameObject.SetActive(false);
 		}
 
 		// Shows one random pickup point and the chosen cargo model in it; id must index both
 		// cargos and misManager.
-		int num3 = Random.Range(0, misCube.Length);
-		misCube[num3].gameObject.SetActive(value: true);
-		misCube[num3].GetComponent<missionGiverCargo>().cargos[id].SetActive(value: true);
+		int cubeId = Random.Range(0, misCube.Length);
+		misCube[cubeId].gameObject.SetActive(true);
+		misCube[cubeId].GetComponent<missionGiverCargo>().cargos[id].SetActive(true);
 		TextMission(id);
 	}
 
@@ -788,7 +781,7 @@ public class TruckManager : MonoBehaviour
 		truckContainer.currentHealth = truckContainer.maxHealth;
 		missionGiver(cargoNumber, finishCity);
 		// City ids start at 1, so the pickup cube for city n is misCube[n - 1].
-		misCube[finishCity - 1].gameObject.SetActive(value: true);
+		misCube[finishCity - 1].gameObject.SetActive(true);
 	}
 
 	[Serializable]

@@ -21,7 +21,7 @@ public class fader : MonoBehaviour {
 			}
 			// The factor 1 - fadeTime rises from 0 to 1 over one second, fading to transparent
 			// red.
-			thisImage.color = Color.Lerp (thisImage.color, new Color (1, 0, 0, 0), fadeTime * -1 + 1);
+			thisImage.color = Color.Lerp (thisImage.color, new Color (1, 0, 0, 0), 1 - fadeTime);
 		}
 
 	}

@@ -35,7 +35,7 @@ public class spawnbotonwp : MonoBehaviour
 			   currentCountBot < maxCountBot) 
 			{
 				GameObject go = Instantiate (carPrefs [Random.Range (0, carPrefs.Length)], wpForCar.position, 
-				                            Quaternion.identity) as GameObject;
+				                            Quaternion.identity);
 				go.GetComponent<Car> ().pustWP = wpForCar;
 				// Needs at least one entry in next_wps on every WP.
 				go.GetComponent<Car> ().currentWP = wpForCar.GetComponent<WP> ().next_wps [0].transform;
