@@ -929,5 +929,5 @@ public class GControler : MonoBehaviour
         truckChanger[currentIdTruck].transform.position = rescueMarks[bestIndex].transform.position;
         truckChanger[currentIdTruck].GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
+    #endregion
 }
-#endregion
